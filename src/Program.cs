@@ -1,0 +1,62 @@
+using MultiRegexSearcher;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+
+namespace RegexTester
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            var multiRegex = GetOredRegexes();
+            // The result is computed here but never used; each automaton's description is produced
+            // again when it is drawn.
+            var initialFSM = multiRegex.GetDotRepresentation() + "\n";
+            var nfa = NFAToDFA.ConvertNFAToDFA(multiRegex);
+            DrawWithGraphviz(multiRegex, "NFA");
+            DrawWithGraphviz(nfa, "DFA");
+        }
+        private static void DrawWithGraphviz(FSM FSA, string fileName)
+        {
+            var argument = String.Format("-Tjpg -o C:\\GraphvizOutput\\{0}.jpg", fileName);
+            var startInfo = new ProcessStartInfo()
+            {
+                Arguments = argument,
+                FileName = "c:\\Program Files (x86)\\Graphviz2.34\\bin\\dot.exe",
+                UseShellExecute = false,
+                RedirectStandardInput = true
+            };
+            // Process.Start returns the started process; disposing it here neither waits for
+            // dot.exe to exit nor stops it, so the JPEG may still be in progress when Main
+            // returns.
+            using (var process = Process.Start(startInfo))
+            {
+                var processWriter = process.StandardInput;
+                var strToWrie = FSA.GetDotRepresentation() + "\n";
+                processWriter.Write(strToWrie);
+                // Closing standard input sends end-of-file, which dot waits for before it renders
+                // the graph.
+                processWriter.Close();
+            }
+        }
+        private static FSM GetOredRegexes()
+        {
+            var regexList = new List<Regex>();
+            regexList.Add(new Regex("ab*(cd|g)?"));
+            regexList.Add(new Regex("ab(bas|u)"));
+            regexList.Add(new Regex("abc(de)*"));
+            regexList.Add(new Regex("ab(cd|de)h*"));
+            regexList.Add(new Regex("a(cd)?g"));
+            regexList.Add(new Regex("a*b"));
+            var oredNFA = new FSM();
+            // Starting from an empty FSM, each pattern's text is parsed and OR-combined into one
+            // automaton, so the result accepts any of the six patterns.
+            regexList.ForEach((regex) => oredNFA |= FSM.Parse(regex.ToString()));
+            return oredNFA;
+        }
+
+    }
+
+}
