@@ -20,17 +20,14 @@ namespace RegexTester
         }
         private static void DrawWithGraphviz(FSM FSA, string fileName)
         {
-            var argument = String.Format("-Tjpg -o C:\\GraphvizOutput\\{0}.jpg", fileName);
+            var argument = String.Format("-Tjpg -o {0}.jpg", fileName);
             var startInfo = new ProcessStartInfo()
             {
                 Arguments = argument,
-                FileName = "c:\\Program Files (x86)\\Graphviz2.34\\bin\\dot.exe",
+                FileName = "dot",
                 UseShellExecute = false,
                 RedirectStandardInput = true
             };
-            // Process.Start returns the started process; disposing it here neither waits for
-            // dot.exe to exit nor stops it, so the JPEG may still be in progress when Main
-            // returns.
             using (var process = Process.Start(startInfo))
             {
                 var processWriter = process.StandardInput;
@@ -39,6 +36,7 @@ namespace RegexTester
                 // Closing standard input sends end-of-file, which dot waits for before it renders
                 // the graph.
                 processWriter.Close();
+                process.WaitForExit();
             }
         }
         private static FSM GetOredRegexes()
