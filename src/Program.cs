@@ -14,9 +14,9 @@ namespace RegexTester
             // The result is computed here but never used; each automaton's description is produced
             // again when it is drawn.
             var initialFSM = multiRegex.GetDotRepresentation() + "\n";
-            var nfa = NFAToDFA.ConvertNFAToDFA(multiRegex);
+            var dfa = NFAToDFA.ConvertNFAToDFA(multiRegex);
             DrawWithGraphviz(multiRegex, "NFA");
-            DrawWithGraphviz(nfa, "DFA");
+            DrawWithGraphviz(dfa, "DFA");
         }
         private static void DrawWithGraphviz(FSM FSA, string fileName)
         {
