@@ -31,8 +31,8 @@ namespace RegexTester
             using (var process = Process.Start(startInfo))
             {
                 var processWriter = process.StandardInput;
-                var strToWrie = FSA.GetDotRepresentation() + "\n";
-                processWriter.Write(strToWrie);
+                var strToWrite = FSA.GetDotRepresentation() + "\n";
+                processWriter.Write(strToWrite);
                 // Closing standard input sends end-of-file, which dot waits for before it renders
                 // the graph.
                 processWriter.Close();
